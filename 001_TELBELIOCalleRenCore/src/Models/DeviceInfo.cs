@@ -3,6 +3,7 @@ using TELBELIO.CalleRen.Core.HID;
 using TELBELIO.CalleRen.Core.Models.ProfileModels;
 using HidSharp;
 using HidSharp.Reports;
+using HidSharp.Reports.Input;
 using System;
 using System.Linq;
 using System.Threading;
@@ -151,6 +152,7 @@ namespace TELBELIO.CalleRen.Core.Models
             byte[] inputReportBuffer = new byte[HidDevice.GetMaxInputReportLength()];
 
             var hidDeviceInputReceiver = _reportDescriptor.CreateHidDeviceInputReceiver();
+            var inputParser = DeviceItem?.CreateDeviceItemInputParser();
             hidDeviceInputReceiver.Start(hidStream);
             // Because the method is async void, callers cannot await it. DataReceived is raised on
             // a pool thread, not the caller's thread.
@@ -172,6 +174,10 @@ namespace TELBELIO.CalleRen.Core.Models
                                 // Handlers get a fresh copy trimmed to the report length, so the
                                 // next read cannot overwrite data they keep.
                                 DataReceived?.Invoke(this, inputReportBuffer.Take(report.Length).ToArray());
+                                if (inputParser != null && inputParser.TryParseReport(inputReportBuffer, 0, report))
+                                {
+                                    RaiseKeyChanged(inputParser);
+                                }
                             }
                         }
                         catch (Exception ex)
@@ -192,6 +198,20 @@ namespace TELBELIO.CalleRen.Core.Models
         public void Write(params byte[] buffer)
         {
             HidStream.Write(buffer);
+        }
+
+        /// <summary>
+        /// Raises KeyChanged once for each value of the parsed report that changed.
+        /// </summary>
+        private void RaiseKeyChanged(DeviceItemInputParser inputParser)
+        {
+            while (inputParser.HasChanged)
+            {
+                int index = inputParser.GetNextChangedIndex();
+                var previousValue = inputParser.GetPreviousValue(index);
+                var value = inputParser.GetValue(index);
+                KeyChanged?.Invoke(this, ((Usage)value.Usages.FirstOrDefault()).ToString(), previousValue.GetPhysicalValue(), value.GetPhysicalValue());
+            }
         }
 
         #endregion

@@ -108,7 +108,8 @@ namespace TELBELIO.CalleRen.Core.Services
 			DeviceListener.Instance.XInputDeviceAdded += Instance_XInputDeviceAdded;
 			DeviceListener.Instance.XInputDeviceRemoved += Instance_XInputDeviceRemoved;
 			DeviceListener.Instance.Initial();
-			LoadUpgradeUtilityLib();
+			if (AutoLoadUpgradeUtilityLib)
+				LoadUpgradeUtilityLib();
 		}
 
 		private void LoadUpgradeUtilityLib()

@@ -70,7 +70,7 @@ namespace TELBELIO.CalleRen.Core.Models.ProfileModels
             var data = new List<byte>
             {
                 (byte)ActiveKeyframeCount,
-                (byte)9,
+                (byte)EffectNum,
                 (byte)speedInvert(Speed),
                 (byte)Brightness
             };
