@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using TELBELIO.CalleRen.Core.Architecture;
+using TELBELIO.CalleRen.Core.Architecture.Logs;
+using TELBELIO.CalleRen.Core.Services;
+using Xunit;
+
+namespace TELBELIO.CalleRen.Core.Tests
+{
+    /// <summary>
+    /// The firmware update and the PS4-mode request, run on the native stand-ins of stubs/native.
+    /// </summary>
+    public class NativeStandInTests
+    {
+        private const string UPGRADE_LIB = "JL_upgradeUtility_x86.dll";
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct Vibration
+        {
+            public ushort Left;
+            public ushort Right;
+        }
+
+        [DllImport("xinput1_4.dll")]
+        private static extern void StandInGetLastVibration(out Vibration vibration);
+
+        private static bool RunUpdate(string ufwPath)
+        {
+            var completed = new TaskCompletionSource<bool>();
+            DeviceUpdateService.OnUpdateCompletedHandle handler = success => completed.TrySetResult(success);
+            DeviceUpdateService.Instance.OnUpdateCompleted += handler;
+            try
+            {
+                DeviceUpdateService.Instance.Update(AppServices.Instance.CurrentDevice, ufwPath);
+                Assert.True(DeviceUpdateService.Instance.IsDeviceUpdating);
+                Assert.True(completed.Task.Wait(5000), "timed out");
+                Assert.False(DeviceUpdateService.Instance.IsDeviceUpdating);
+                return completed.Task.Result;
+            }
+            finally
+            {
+                DeviceUpdateService.Instance.OnUpdateCompleted -= handler;
+            }
+        }
+
+        [Fact]
+        public void UpdateInstallsAFirmwareFileAndFailsOnAMissingOne()
+        {
+            var controller = StandIn.PlugConnected();
+            var firmware = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(firmware, new byte[] { 0x55, 0xAA, 0x01 });
+
+                Assert.True(RunUpdate(firmware));
+                Assert.False(RunUpdate(firmware + ".missing"));
+            }
+            finally
+            {
+                File.Delete(firmware);
+                StandIn.DeviceList.Unplug(controller);
+            }
+        }
+
+        [Fact]
+        public void TryToSetVibrationSendsThePs4ModeRequest()
+        {
+            Assert.True(XInputListener.Instance.TryToSetVibration());
+
+            StandInGetLastVibration(out var vibration);
+            Assert.Equal(XInputListener.PS4_MODE_LEFT_MOTOR_SPEED, vibration.Left);
+            Assert.Equal(XInputListener.PS4_MODE_RIGHT_MOTOR_SPEED, vibration.Right);
+        }
+
+        [Fact]
+        public void EmbeddedResourceUtilLoadsALibraryAndLogsWhatIsNone()
+        {
+            Assert.Null(EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, false));
+            Assert.Throws<FileNotFoundException>(() => EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, true));
+
+            EmbeddedResourceUtil.ExtractEmbeddedDlls(UPGRADE_LIB, File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, UPGRADE_LIB)));
+            Assert.True(EmbeddedResourceUtil.LoadDll(UPGRADE_LIB));
+
+            var log = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "log.txt");
+            var previous = Logger.LogFilePath;
+            Logger.LogFilePath = log;
+            try
+            {
+                EmbeddedResourceUtil.ExtractEmbeddedDlls("not_a_library.dll", new byte[] { 1, 2, 3, 4 });
+                Assert.False(EmbeddedResourceUtil.LoadDll("not_a_library.dll"));
+            }
+            finally
+            {
+                Logger.LogFilePath = previous;
+            }
+            Assert.Contains("Load not_a_library.dll failed", File.ReadAllText(log));
+        }
+    }
+}
