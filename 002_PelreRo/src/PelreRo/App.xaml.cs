@@ -1,7 +1,9 @@
 using TELBELIO.CalleRen.Core.Architecture.Logs;
+using TELBELIO.CalleRen.Core.Models;
 using TELBELIO.CalleRen.Core.Services;
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
@@ -21,6 +23,7 @@ namespace PelreRo
             // Logger call below.
             Logger.LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", string.Format(@"Log-{0:yyyyMMdd}.txt", DateTime.Now));
             Logger.Info("App has been started, " + Assembly.GetExecutingAssembly().GetName().Name);
+            AppServices.Instance.GetUpdatePackageHandle = FindNewerFirmwarePackage;
             AppServices.Instance.Initialize();
             TELBELIO.CalleRen.Core.Architecture.Basic.Executor.InitializeWithDispatcher();
         }
@@ -56,6 +59,23 @@ namespace PelreRo
                 AppServices.Instance.IsSilentInstall = false;
                 Logger.Info("AppServices.Instance.IsSilentInstall : , " + AppServices.Instance.IsSilentInstall.ToString());
             }
+        }
+
+        /// <summary>
+        /// 在程序目录的 Firmware 文件夹中，查找版本高于设备版本的最新固件包（文件名为 &lt;version&gt;.ufw）
+        /// </summary>
+        private static FirmwarePackageInfo FindNewerFirmwarePackage(string curVersion)
+        {
+            var folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Firmware");
+            if (!Directory.Exists(folder) || !Version.TryParse(curVersion, out var current))
+                return null;
+
+            return Directory.GetFiles(folder, "*.ufw")
+                .Select(path => (path, version: Version.TryParse(Path.GetFileNameWithoutExtension(path), out var version) ? version : null))
+                .Where(x => x.version > current)
+                .OrderByDescending(x => x.version)
+                .Select(x => new FirmwarePackageInfo { Version = Path.GetFileNameWithoutExtension(x.path), FwPath = x.path })
+                .FirstOrDefault();
         }
 
         protected override void OnExit(ExitEventArgs e)

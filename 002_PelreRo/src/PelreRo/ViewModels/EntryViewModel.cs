@@ -212,6 +212,8 @@ namespace PelreRo.ViewModels
         /// </summary>
         public void Dispose()
         {
+            AppServices.Instance.PropertyChanged -= Instance_PropertyChanged;
+            Proxy.OnGamepadModeUpdated -= DeviceProxyService_OnGamepadModeUpdated;
         }
     }
 }
