@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using TELBELIO.CalleRen.Core.HID;
 using TELBELIO.CalleRen.Core.Models.CommandModels;
@@ -19,11 +20,12 @@ namespace TELBELIO.CalleRen.Core.Tests
         public void PluggedControllerBecomesCurrentWithItsModeAndProfile()
         {
             var loading = new List<bool>();
-            App.PropertyChanged += (s, e) =>
+            PropertyChangedEventHandler onChanged = (s, e) =>
             {
                 if (e.PropertyName == nameof(AppServices.IsProfileLoading))
                     lock (loading) loading.Add(App.IsProfileLoading);
             };
+            App.PropertyChanged += onChanged;
             var controller = StandIn.NewController();
             controller.MKeysFunction = MKeysFunction.Macro;
 
@@ -46,6 +48,7 @@ namespace TELBELIO.CalleRen.Core.Tests
             }
             finally
             {
+                App.PropertyChanged -= onChanged;
                 StandIn.DeviceList.Unplug(controller);
             }
         }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using TELBELIO.CalleRen.Core.Architecture;
-using TELBELIO.CalleRen.Core.Architecture.Logs;
 using TELBELIO.CalleRen.Core.Services;
 using Xunit;
 
@@ -26,15 +25,29 @@ namespace TELBELIO.CalleRen.Core.Tests
         [DllImport("xinput1_4.dll")]
         private static extern void StandInGetLastVibration(out Vibration vibration);
 
-        private static bool RunUpdate(string ufwPath)
+        [DllImport("libc", SetLastError = true)]
+        private static extern int mkfifo(string path, uint mode);
+
+        /// <summary>
+        /// Runs an update of the current device; firmware, when given, is written only after
+        /// IsDeviceUpdating has been seen true, through a FIFO that holds the upgrade library in
+        /// its open until then.
+        /// </summary>
+        private static bool RunUpdate(string ufwPath, byte[] firmware = null)
         {
             var completed = new TaskCompletionSource<bool>();
             DeviceUpdateService.OnUpdateCompletedHandle handler = success => completed.TrySetResult(success);
             DeviceUpdateService.Instance.OnUpdateCompleted += handler;
             try
             {
+                if (firmware != null)
+                    Assert.Equal(0, mkfifo(ufwPath, 0x180));
                 DeviceUpdateService.Instance.Update(AppServices.Instance.CurrentDevice, ufwPath);
-                Assert.True(DeviceUpdateService.Instance.IsDeviceUpdating);
+                if (firmware != null)
+                {
+                    Assert.True(DeviceUpdateService.Instance.IsDeviceUpdating);
+                    File.WriteAllBytes(ufwPath, firmware);
+                }
                 Assert.True(completed.Task.Wait(5000), "timed out");
                 Assert.False(DeviceUpdateService.Instance.IsDeviceUpdating);
                 return completed.Task.Result;
@@ -49,12 +62,10 @@ namespace TELBELIO.CalleRen.Core.Tests
         public void UpdateInstallsAFirmwareFileAndFailsOnAMissingOne()
         {
             var controller = StandIn.PlugConnected();
-            var firmware = Path.GetTempFileName();
+            var firmware = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ufw");
             try
             {
-                File.WriteAllBytes(firmware, new byte[] { 0x55, 0xAA, 0x01 });
-
-                Assert.True(RunUpdate(firmware));
+                Assert.True(RunUpdate(firmware, new byte[] { 0x55, 0xAA, 0x01 }));
                 Assert.False(RunUpdate(firmware + ".missing"));
             }
             finally
@@ -83,19 +94,12 @@ namespace TELBELIO.CalleRen.Core.Tests
             EmbeddedResourceUtil.ExtractEmbeddedDlls(UPGRADE_LIB, File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, UPGRADE_LIB)));
             Assert.True(EmbeddedResourceUtil.LoadDll(UPGRADE_LIB));
 
-            var log = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "log.txt");
-            var previous = Logger.LogFilePath;
-            Logger.LogFilePath = log;
-            try
+            var log = StandIn.LogOf(() =>
             {
                 EmbeddedResourceUtil.ExtractEmbeddedDlls("not_a_library.dll", new byte[] { 1, 2, 3, 4 });
                 Assert.False(EmbeddedResourceUtil.LoadDll("not_a_library.dll"));
-            }
-            finally
-            {
-                Logger.LogFilePath = previous;
-            }
-            Assert.Contains("Load not_a_library.dll failed", File.ReadAllText(log));
+            });
+            Assert.Contains(log, line => line.Contains("Load not_a_library.dll failed"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using TELBELIO.CalleRen.Core.Architecture.Basic;
@@ -74,29 +73,22 @@ namespace TELBELIO.CalleRen.Core.Tests
             JsStyleTimeout.Set(() => Interlocked.Increment(ref kept), 50);
             JsStyleTimeout.Clear(id);
 
-            Thread.Sleep(300);
-            Assert.Equal(1, kept);
+            StandIn.WaitUntil(() => Volatile.Read(ref kept) == 1);
+            Thread.Sleep(100);
             Assert.Equal(0, cleared);
         }
 
         [Fact]
         public void LoggerAppendsLinesToItsFileCreatingTheFolder()
         {
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Logs", "log.txt");
-            var previous = Logger.LogFilePath;
-            Logger.LogFilePath = path;
-            try
+            var lines = StandIn.LogOf(() =>
             {
                 Logger.Info("first");
                 Logger.Error(new InvalidOperationException("second"));
-            }
-            finally
-            {
-                Logger.LogFilePath = previous;
-            }
+            });
 
             // Pool threads of earlier tests may log too; only this test's lines are read.
-            var lines = File.ReadAllLines(path).Where(x => x.Contains(nameof(LoggerAppendsLinesToItsFileCreatingTheFolder))).ToArray();
+            lines = lines.Where(x => x.Contains(nameof(LoggerAppendsLinesToItsFileCreatingTheFolder))).ToArray();
             Assert.Equal(2, lines.Length);
             Assert.Contains($"[INFO] {nameof(LoggerAppendsLinesToItsFileCreatingTheFolder)}: first", lines[0]);
             Assert.Contains("[ERROR]", lines[1]);

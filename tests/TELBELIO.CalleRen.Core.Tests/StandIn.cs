@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using TELBELIO.CalleRen.Core.Architecture.Logs;
 using TELBELIO.CalleRen.Core.Services;
 using TELBELIO.CalleRen.Stubs;
 using Xunit;
@@ -48,6 +50,26 @@ namespace TELBELIO.CalleRen.Core.Tests
             DeviceList.Plug(controller);
             WaitUntil(() => AppServices.Instance.CurrentProfile != null && !AppServices.Instance.IsProfileLoading);
             return controller;
+        }
+
+        /// <summary>
+        /// Runs the action with Logger writing to a new file in a new folder, and gives back the
+        /// file's lines.
+        /// </summary>
+        public static string[] LogOf(Action action)
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Logs", "log.txt");
+            var previous = Logger.LogFilePath;
+            Logger.LogFilePath = path;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Logger.LogFilePath = previous;
+            }
+            return File.ReadAllLines(path);
         }
 
         public static void WaitUntil(Func<bool> condition)
