@@ -1,6 +1,7 @@
 // Stand-in for the controller: a HID device that speaks the vendor protocol of
 // TELBELIO.CalleRen.Core.HID from its own state, and reports a game pad's buttons.
 using HidSharp;
+using HidSharp.Reports;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,8 @@ namespace TELBELIO.CalleRen.Stubs
             0x09, 0x01, 0x91, 0x02,                         //   Output
             0xC0,
         };
+
+        private static readonly ReportDescriptor DESCRIPTOR = new ReportDescriptor(REPORT_DESCRIPTOR);
 
         private static int lastNumber;
 
@@ -86,11 +89,11 @@ namespace TELBELIO.CalleRen.Stubs
 
         public override byte[] GetRawReportDescriptor() => (byte[])REPORT_DESCRIPTOR.Clone();
 
-        public override int GetMaxInputReportLength() => GetReportDescriptor().MaxInputReportLength;
+        public override int GetMaxInputReportLength() => DESCRIPTOR.MaxInputReportLength;
 
-        public override int GetMaxOutputReportLength() => GetReportDescriptor().MaxOutputReportLength;
+        public override int GetMaxOutputReportLength() => DESCRIPTOR.MaxOutputReportLength;
 
-        public override int GetMaxFeatureReportLength() => GetReportDescriptor().MaxFeatureReportLength;
+        public override int GetMaxFeatureReportLength() => DESCRIPTOR.MaxFeatureReportLength;
 
         protected override DeviceStream OpenDeviceDirectly(OpenConfiguration openConfig)
         {
