@@ -88,6 +88,8 @@ namespace TELBELIO.CalleRen.Core.Tests
         [Fact]
         public void EmbeddedResourceUtilLoadsALibraryAndLogsWhatIsNone()
         {
+            // AutoLoadUpgradeUtilityLib is off, so Initialize did not look for the library.
+            Assert.DoesNotContain(StandIn.StartLog, line => line.Contains(UPGRADE_LIB));
             Assert.Null(EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, false));
             Assert.Throws<FileNotFoundException>(() => EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, true));
 

@@ -27,10 +27,19 @@ namespace TELBELIO.CalleRen.Core.Tests
         public static readonly byte[] PROFILE = new byte[] { 1, 0, 1, 0, 30, 1, 80, 50, 0, 3, 3, 7, 5, 200 }
             .Concat(Enumerable.Range(1, 24).Select(x => (byte)x)).ToArray();
 
+        /// <summary>
+        /// What AppServices.Initialize logged.
+        /// </summary>
+        public static string[] StartLog;
+
+        /// <summary>
+        /// The host switches the embedded vendor library off; the tests load its stand-in by name.
+        /// </summary>
         private static StandInDeviceList Start()
         {
             var list = StandInDeviceList.Install();
-            AppServices.Instance.Initialize();
+            AppServices.Instance.AutoLoadUpgradeUtilityLib = false;
+            StartLog = LogOf(AppServices.Instance.Initialize);
             return list;
         }
 
@@ -54,7 +63,7 @@ namespace TELBELIO.CalleRen.Core.Tests
 
         /// <summary>
         /// Runs the action with Logger writing to a new file in a new folder, and gives back the
-        /// file's lines.
+        /// file's lines, none when nothing was logged.
         /// </summary>
         public static string[] LogOf(Action action)
         {
@@ -69,7 +78,7 @@ namespace TELBELIO.CalleRen.Core.Tests
             {
                 Logger.LogFilePath = previous;
             }
-            return File.ReadAllLines(path);
+            return File.Exists(path) ? File.ReadAllLines(path) : Array.Empty<string>();
         }
 
         public static void WaitUntil(Func<bool> condition)
