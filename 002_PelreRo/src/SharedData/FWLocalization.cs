@@ -33,17 +33,16 @@ namespace SharedData
         {
             try
             {
-                // Any merged dictionary without a Source throws here. The exception is caught
-                // below, so no later dictionary of that element is swapped.
+                // A merged dictionary without a Source, such as one defined inline, is skipped.
                 if (frameworkElement.Resources.MergedDictionaries.Any(
-                    x => x.Source.AbsoluteUri.Contains(originalResxFileName)))
+                    x => x.Source?.AbsoluteUri.Contains(originalResxFileName) == true))
                 {
                     // First case: the original file is still merged, so only that name is swapped
                     // inside the URI. For example ".../Lang/Resx_Lang_en-US.xaml" becomes
                     // ".../Lang/Resx_Lang_zh-CN.xaml".
                     foreach (ResourceDictionary resDic in frameworkElement.Resources.MergedDictionaries)
                     {
-                        if (resDic.Source.AbsoluteUri.Contains(originalResxFileName))
+                        if (resDic.Source?.AbsoluteUri.Contains(originalResxFileName) == true)
                         {
                             resDic.Source = new Uri(
                                 resDic.Source.AbsoluteUri.Replace(originalResxFileName, newResxFileName));
@@ -57,7 +56,7 @@ namespace SharedData
                     // the original name is itself a language file.
                     foreach (ResourceDictionary resDic in frameworkElement.Resources.MergedDictionaries)
                     {
-                        if (resDic.Source.AbsoluteUri.Contains(ResxFileNameKeyword))
+                        if (resDic.Source?.AbsoluteUri.Contains(ResxFileNameKeyword) == true)
                         {
                             string nRisResxFile = resDic.Source.AbsoluteUri;
                             // The keyword is known to be present, so IndexOf is never -1.

@@ -100,7 +100,7 @@ namespace PelreRo.ViewModels
             AppServices.Instance.PropertyChanged += Instance_PropertyChanged;
 
             SaveCommand = new RelayCommand(Save, () => IsConnected);
-            GotoPS4ModeCommand = new RelayCommand(GotoPS4Mode, () => true);
+            GotoPS4ModeCommand = new RelayCommand(GotoPS4Mode, () => IsXInputDetected);
             NavigateCommand = new RelayCommand(Navigate);
             GoToXInputModeCommand = new RelayCommand(GoToXInputMode);
             // The frame starts on the update page. Entry then navigates to "Update" as well, which

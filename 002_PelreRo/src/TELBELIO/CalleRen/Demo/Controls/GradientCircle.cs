@@ -193,12 +193,12 @@ namespace TELBELIO.CalleRen.Demo.Controls
 
                 Pen pen = new Pen(new SolidColorBrush(colorList[i]), StrokeThickness);
                 // Caps go only on the outer ends; inner joins stay flat so overlaps do not show.
-                // With a single segment, only the start cap applies.
+                // A single segment gets both caps.
                 if (i == 0)
                 {
                     pen.StartLineCap = StrokeStartLineCap;
                 }
-                else if (i == count - 1)
+                if (i == count - 1)
                 {
                     pen.EndLineCap = StrokeEndLineCap;
                 }
