@@ -2,7 +2,6 @@ using TELBELIO.CalleRen.Core.Architecture.Logs;
 using System;
 using System.Linq;
 using System.Windows;
-using SharedData;
 
 namespace SharedData
 {
@@ -58,14 +57,14 @@ namespace SharedData
                     {
                         if (resDic.Source?.AbsoluteUri.Contains(ResxFileNameKeyword) == true)
                         {
-                            string nRisResxFile = resDic.Source.AbsoluteUri;
+                            string resxFileUri = resDic.Source.AbsoluteUri;
                             // The keyword is known to be present, so IndexOf is never -1.
                             // Everything before its first occurrence is kept and the new name plus
                             // ".xaml" is appended. For example ".../Lang/Resx_Lang_de.xaml"
                             // becomes ".../Lang/" + "Resx_Lang_fr" + ".xaml".
-                            nRisResxFile = nRisResxFile.Substring(0, nRisResxFile.IndexOf(ResxFileNameKeyword));
-                            nRisResxFile = nRisResxFile + newResxFileName + ".xaml";
-                            resDic.Source = new Uri(nRisResxFile);
+                            resxFileUri = resxFileUri.Substring(0, resxFileUri.IndexOf(ResxFileNameKeyword));
+                            resxFileUri = resxFileUri + newResxFileName + ".xaml";
+                            resDic.Source = new Uri(resxFileUri);
                         }
                     }
                 }
@@ -126,12 +125,12 @@ namespace SharedData
         /// </summary>
         public static void ChangeToCurrentUILanguage(FrameworkElement frameworkElement)
         {
-            var nRisResxFile = GetCurrentUILanguageResourceName();
+            var newLanguageResource = GetCurrentUILanguageResourceName();
             try
             {
                 // This always starts from the en-US name. If the page has already switched, the
                 // keyword branch finds the current language file instead.
-                ReplaceResourcesFile(DefaultLanguageResource, nRisResxFile, ResxFileBaseName, frameworkElement);
+                ReplaceResourcesFile(DefaultLanguageResource, newLanguageResource, ResxFileBaseName, frameworkElement);
             }
             catch (Exception e)
             {

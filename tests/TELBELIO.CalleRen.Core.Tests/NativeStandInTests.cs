@@ -90,8 +90,8 @@ namespace TELBELIO.CalleRen.Core.Tests
         {
             // AutoLoadUpgradeUtilityLib is off, so Initialize did not look for the library.
             Assert.DoesNotContain(StandIn.StartLog, line => line.Contains(UPGRADE_LIB));
-            Assert.Null(EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, false));
-            Assert.Throws<FileNotFoundException>(() => EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/" + UPGRADE_LIB, true));
+            Assert.Null(EmbeddedResourceUtil.LoadBytesFromResource("/Assets/RefDlls/" + UPGRADE_LIB, false));
+            Assert.Throws<FileNotFoundException>(() => EmbeddedResourceUtil.LoadBytesFromResource("/Assets/RefDlls/" + UPGRADE_LIB, true));
 
             EmbeddedResourceUtil.ExtractEmbeddedDlls(UPGRADE_LIB, File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, UPGRADE_LIB)));
             Assert.True(EmbeddedResourceUtil.LoadDll(UPGRADE_LIB));

@@ -117,12 +117,12 @@ namespace PelreRo.ViewModels
             IsLoading = AppServices.Instance.IsProfileLoading;
         }
 
-        private void DeviceProxyService_OnGamepadModeUpdated(DeviceState DeviceState)
+        private void DeviceProxyService_OnGamepadModeUpdated(DeviceState deviceState)
         {
             Executor.Invoke(() =>
             {
-                CurrentMode = DeviceState.GamepadMode;
-                MKeysFunction = DeviceState.MKeysFunction;
+                CurrentMode = deviceState.GamepadMode;
+                MKeysFunction = deviceState.MKeysFunction;
             });
         }
 

@@ -21,7 +21,7 @@ namespace TELBELIO.CalleRen.Core.Architecture
         /// </summary>
         /// <param name="resourcePath">资源的逻辑名，如 "/Assets/RefDlls/JL_upgradeUtility_x86.dll"</param>
         /// <param name="throwIfMissing">true: a missing resource throws | false: it is logged and null is returned</param>
-        public static byte[] LoadBitmapFromResource(string resourcePath, bool throwIfMissing)
+        public static byte[] LoadBytesFromResource(string resourcePath, bool throwIfMissing)
         {
             using var stream = Assembly.GetEntryAssembly()?.GetManifestResourceStream(resourcePath);
             if (stream == null)

@@ -114,9 +114,9 @@ namespace TELBELIO.CalleRen.Core.Services
 
 		private void LoadUpgradeUtilityLib()
 		{
-			var bitmap = EmbeddedResourceUtil.LoadBitmapFromResource("/Assets/RefDlls/JL_upgradeUtility_x86.dll", false);
+			var dllBytes = EmbeddedResourceUtil.LoadBytesFromResource("/Assets/RefDlls/JL_upgradeUtility_x86.dll", false);
 
-			EmbeddedResourceUtil.ExtractEmbeddedDlls("JL_upgradeUtility_x86.dll", bitmap);
+			EmbeddedResourceUtil.ExtractEmbeddedDlls("JL_upgradeUtility_x86.dll", dllBytes);
 
 			EmbeddedResourceUtil.LoadDll("JL_upgradeUtility_x86.dll");
 		}
