@@ -126,7 +126,7 @@ namespace PelreRo
                 if (e.ExceptionObject is Exception ex)
                 {
                     HandleException(ex);
-                };
+                }
             }
             catch (Exception err)
             {

@@ -25,11 +25,8 @@ namespace PelreRo.Views
         private void SizeChange()
         {
             double screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-            double screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
             double systemWidth = SystemParameters.PrimaryScreenWidth;
-            double systemHeight = SystemParameters.PrimaryScreenHeight;
             double cdpi = screenWidth / systemWidth;
-            double cdpi2 = screenHeight / systemHeight;
             this.Width = DefaultAppWindowWidth * (screenWidth / DefaultScreenWidth) / cdpi;
             this.Height = DefaultAppWindowHeight * (systemWidth / DefaultScreenWidth);
         }

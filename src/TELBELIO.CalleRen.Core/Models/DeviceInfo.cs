@@ -51,7 +51,7 @@ namespace TELBELIO.CalleRen.Core.Models
                 // The release number is written as hex digits and split as "d.dd"; for example
                 // 0x0123 gives "123" and then "1.23". Fewer than three digits, as with 0x0012,
                 // throws inside the try and leaves Version null.
-                var data = Convert.ToString(Convert.ToInt32(HidDevice.ReleaseNumberBcd), 16);
+                var data = Convert.ToString(HidDevice.ReleaseNumberBcd, 16);
                 Version = $"{data[0]}.{data[1]}{data[2]}";
             }
             catch

@@ -131,10 +131,7 @@ namespace TELBELIO.CalleRen.Core.Services
 			if (GetUpdatePackageHandle == null)
 				throw new InvalidOperationException("GetUpdatePackageHandle delegate is not set. Please set it before calling GetUpdatePackage.");
 
-			var result = GetUpdatePackageHandle.Invoke(curVersion);
-			if (result == null)
-				return null;
-			return result;
+			return GetUpdatePackageHandle.Invoke(curVersion);
 		}
 
 		private void Instance_XInputDeviceRemoved(string path)

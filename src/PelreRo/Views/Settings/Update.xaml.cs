@@ -36,7 +36,7 @@ namespace PelreRo.Views.Settings
 
             dpback.BorderBrush = null;
 
-            (DataContext as UpdateViewModel).PropertyChanged += ViewModel_PropertyChanged;
+            ViewModel.PropertyChanged += ViewModel_PropertyChanged;
             if (TELBELIO.CalleRen.Core.Services.AppServices.Instance.IsVerySilentInstall)
             {
                 // Hidden keeps the page in layout, so Loaded still fires and the silent update can

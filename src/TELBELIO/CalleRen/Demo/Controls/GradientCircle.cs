@@ -37,7 +37,7 @@ namespace TELBELIO.CalleRen.Demo.Controls
             }
         }
 
-        public static readonly DependencyProperty GradientStopsProperty = DependencyProperty.Register("GradientStops", typeof(GradientStopCollection), typeof(GradientCircle), new PropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty GradientStopsProperty = DependencyProperty.Register("GradientStops", typeof(GradientStopCollection), typeof(GradientCircle), new PropertyMetadata());
         public GradientStopCollection GradientStops
         {
             get
@@ -231,7 +231,7 @@ namespace TELBELIO.CalleRen.Demo.Controls
         {
             List<int> countList = new List<int>();
             List<Color> colorList = new List<Color>();
-            foreach (GradientStop stop in gradientStopCollection.OrderBy(a => (a.Offset)))
+            foreach (GradientStop stop in gradientStopCollection.OrderBy(a => a.Offset))
             {
                 colorList.Add(stop.Color);
 
