@@ -21,7 +21,7 @@ namespace TELBELIO.CalleRen.Core.Models
             _reportDescriptor = descriptor;
             // Takes the first item whose usages include Generic Desktop Joystick (0x01_0004) or
             // Game Pad (0x01_0005). It stays null when the descriptor has neither.
-            DeviceItem = _reportDescriptor.DeviceItems.FirstOrDefault(x => x.Usages.GetAllValues().Any(y => y == 0x01_0005 || y == 0x01_0004));
+            DeviceItem = _reportDescriptor.DeviceItems.FirstOrDefault(x => x.Usages.GetAllValues().Any(y => y == (uint)Usage.GenericDesktopGamepad || y == (uint)Usage.GenericDesktopJoystick));
 
             // 获取序列号
             try

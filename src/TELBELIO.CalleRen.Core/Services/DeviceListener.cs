@@ -2,6 +2,7 @@ using HidSharp;
 using HidSharp.Reports;
 using TELBELIO.CalleRen.Core.Architecture.Logs;
 using TELBELIO.CalleRen.Core.Architecture.Models;
+using TELBELIO.CalleRen.Core.HID;
 using TELBELIO.CalleRen.Core.Models;
 using System;
 using System.Collections.Concurrent;
@@ -38,7 +39,7 @@ namespace TELBELIO.CalleRen.Core.Services
 			new DeviceConfig(0x0db0, 0x1901, DeviceType.PS4),
 		};
 
-		private const short VendorSpecificOutputReportId = 0x0f;
+		private const short VendorSpecificOutputReportId = HIDCommandDefine.REPORT_ID;
 		private const short GamepadOutputReportId = 0x05;
 		private Func<DeviceInfo, bool> DeviceCondition;
 

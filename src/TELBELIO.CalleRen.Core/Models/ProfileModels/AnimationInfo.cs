@@ -117,9 +117,9 @@ namespace TELBELIO.CalleRen.Core.Models.ProfileModels
             {
                 value = 0;
             }
-            if (value > 20)
+            if (value > baseValue)
             {
-                value = 20;
+                value = baseValue;
             }
 
             return value;
